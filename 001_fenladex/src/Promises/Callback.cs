@@ -1,0 +1,33 @@
+using System;
+
+namespace Promises
+{
+
+  /// <summary>
+  /// Pairs a delegate with the outcome it runs for: always, success or fail.
+  /// </summary>
+  internal class Callback
+  {
+    public enum Condition { Always, Success, Fail }
+
+    private bool isReturnValue;
+    private Delegate del;
+    private Condition cond;
+
+    public bool IsReturnValue
+    {
+      get { return isReturnValue; }
+    }
+
+    public Delegate Del
+    {
+      get { return del; }
+    }
+
+    public Condition Cond
+    {
+      get { return cond; }
+    }
+
+  }
+}
