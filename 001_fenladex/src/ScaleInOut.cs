@@ -9,5 +9,12 @@ public class ScaleInOut : Anim {
 
   public override void StartAnim(InOut inOut)
   {
+    if (inOut == InOut.In)
+    {
+      transform.localScale = From;
+      transform.DOScale(To, Duration).SetDelay(Delay).OnComplete(OnDone);
+    }
+    else
+      transform.DOScale(From, Duration).SetDelay(DelayOut).OnComplete(OnDone);
   }
 }

@@ -26,7 +26,7 @@ public class FxManager : MonoBehaviour
 	{
 		var inst = impactPool.Next ();
 		inst.transform.position = pos;
-		inst.GetComponent<CurveAnimator> ().Restart ();
+		inst.GetComponent<Scaler> ().Restart ();
 		// Points the effect back toward the center, opposite the wall side.
 		if (pos.x > 0)
 			inst.transform.forward = -Vector3.right;

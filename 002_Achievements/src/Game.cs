@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FenladexUnityLib;
 using UnityEngine;
 using System.Collections;
 using Achievements;

@@ -1,4 +1,3 @@
-using FenladexUnityLib;
 using DG.Tweening;
 using UnityEngine;
 
@@ -16,6 +15,7 @@ public class Startup : MonoBehaviour
 	{
 		Application.targetFrameRate = 60;
 		Time.timeScale = 1f;
+		Social.localUser.Authenticate (onAuth);
 	}
 
 	private void onAuth (bool success)

@@ -14,6 +14,13 @@ namespace Promises
     private Delegate del;
     private Condition cond;
 
+    public Callback(Delegate del, Condition cond, bool isReturnValue)
+    {
+      this.del = del;
+      this.cond = cond;
+      this.isReturnValue = isReturnValue;
+    }
+
     public bool IsReturnValue
     {
       get { return isReturnValue; }

@@ -1,5 +1,5 @@
 using Achievements;
-using Game;
+using static Game;
 
 namespace Achievements
 {

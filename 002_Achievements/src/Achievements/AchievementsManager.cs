@@ -60,7 +60,7 @@ namespace Achievements
                 // Config entries with no matching detector are logged and skipped, so they are
                 // still saved but can never trigger.
                 AchievementDetector detector = null;
-                if (achievementData.Id == AchievementData.ID.First150Steps)
+                if (achievementData.Id == AchievementData.ID.First100Steps)
                     detector = new ReachDistance(1, 100);
                 else if (achievementData.Id == AchievementData.ID.First500Steps)
                     detector = new ReachDistance(1, 500);
