@@ -138,7 +138,7 @@ namespace Achievements
                 timeUntilPopup -= Time.deltaTime;
             // The B key unlocks the first detector; this throws if no detector was created.
             if (Input.GetKeyDown(KeyCode.B))
-                Achieved(achievements[0]);
+                achievements[0].Trigger();
 
             // Dequeues at most one popup per delay; the delay restarts only when a popup is
             // actually shown.
