@@ -124,7 +124,7 @@ public static class Levels
     systems.GetComponent<AudioPlayer>().SfxDatas = Enum.GetValues(typeof(AudioPlayer.ID)).Cast<AudioPlayer.ID>()
       .Select(id => new AudioPlayer.SfxData { Id = id, Clip = new AudioClip { name = id.ToString() } }).ToList();
 
-    var music = Child(systems, "Music", typeof(MusicPlayer));
+    var music = Child(systems, "MusicPlayer", typeof(MusicPlayer));
     music.GetComponent<AudioSource>().clip = music.GetComponent<MusicPlayer>().MenuMusic = new AudioClip { name = "MenuMusic" };
 
     var achievements = systems.GetComponent<AchievementsManager>();
