@@ -333,4 +333,41 @@ public class GameTests : World
     Program.Wait(1);
     Assert.Equal(Color.red, menuFx.BackgroundMaterial.color);
   }
+
+  [Fact]
+  public void G14_VersionLabelShowsTheBuildNumber()
+  {
+    Start("Menu");
+    string build = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "buildVersion.txt")).Trim();
+    Assert.Equal("0.1." + build, TextOf("Version"));
+  }
+
+  [Fact]
+  public void G15_AdsStayOffOnThisPlatform()
+  {
+    Start("Game");
+    Assert.False(UnityAdsInit.ShowUnityAds);
+    Assert.Equal(1, Count("UnityAds - Platform not supported"));
+    Assert.NotNull(Dependencies.Get<IAdsManager>());
+  }
+
+  [Fact]
+  public void G16_UnsupportedAppStateClientRefusesBothCalls()
+  {
+    var client = new UnsupportedAppStateClient("no app state");
+    Assert.Equal("no app state", Assert.Throws<NotImplementedException>(() => client.LoadState(0, null)).Message);
+    Assert.Equal("no app state", Assert.Throws<NotImplementedException>(() => client.UpdateState(0, new byte[0], null)).Message);
+    Assert.Throws<ArgumentNullException>(() => new UnsupportedAppStateClient(null));
+  }
+
+  [Fact]
+  public void G17_ButtonPromiseResolvesOnTheFirstClick()
+  {
+    var button = new GameObject("Button", typeof(Button)).GetComponent<Button>();
+    var clicked = new List<Button>();
+    ButtonPromise.Promise(button).Done(clicked.Add);
+    button.onClick.Invoke();
+    button.onClick.Invoke();
+    Assert.Equal(new[] { button }, clicked);
+  }
 }
