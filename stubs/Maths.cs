@@ -21,8 +21,6 @@ namespace UnityEngine
     public static Vector2 operator *(Vector2 a, float f) { return new Vector2(a.x * f, a.y * f); }
     public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
     public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-
-    public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")"; }
   }
 
   public struct Vector3
@@ -53,7 +51,6 @@ namespace UnityEngine
     }
 
     public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
-    public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
     public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
     public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
     public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
@@ -66,8 +63,6 @@ namespace UnityEngine
     public static Vector3 operator *(Vector3 a, float f) { return new Vector3(a.x * f, a.y * f, a.z * f); }
     public static Vector3 operator *(float f, Vector3 a) { return a * f; }
     public static Vector3 operator /(Vector3 a, float f) { return new Vector3(a.x / f, a.y / f, a.z / f); }
-
-    public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
   }
 
   public struct Vector4
@@ -221,11 +216,8 @@ namespace UnityEngine
     public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
 
     public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
-    public static Color operator -(Color x, Color y) { return new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a); }
     public static Color operator *(Color x, float f) { return new Color(x.r * f, x.g * f, x.b * f, x.a * f); }
     public static Color operator /(Color x, float f) { return new Color(x.r / f, x.g / f, x.b / f, x.a / f); }
-
-    public override string ToString() { return string.Format("RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
   }
 
   public struct Rect
@@ -338,7 +330,6 @@ namespace UnityEngine
     public const float Rad2Deg = (float) (180 / Math.PI);
 
     public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-    public static int Clamp(int v, int min, int max) { return v < min ? min : v > max ? max : v; }
     public static float Clamp01(float v) { return Clamp(v, 0, 1); }
     public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
     public static float Min(float a, float b) { return a < b ? a : b; }

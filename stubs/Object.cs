@@ -33,7 +33,6 @@ namespace UnityEngine
     public static implicit operator bool(Object o) { return Alive(o); }
     public override bool Equals(object o) { return ReferenceEquals(this, o); }
     public override int GetHashCode() { return base.GetHashCode(); }
-    public override string ToString() { return name; }
 
     public static Object Instantiate(Object original) { return Engine.Clone(original); }
     public static T Instantiate<T>(T original) where T : Object { return (T) Engine.Clone(original); }

@@ -64,12 +64,6 @@ namespace UnityEngine
       get { return parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale); }
     }
 
-    public Vector3 eulerAngles
-    {
-      get { return rotation.eulerAngles; }
-      set { rotation = Quaternion.Euler(value); }
-    }
-
     public Vector3 forward
     {
       get { return rotation * Vector3.forward; }
