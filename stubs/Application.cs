@@ -243,9 +243,17 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A console program sees no graphics adapter, so no graphics memory.
+    /// Megabytes of video memory where a graphics card's driver tells it, else 0.
     /// </summary>
-    public static int graphicsMemorySize { get { return 0; } }
+    public static int graphicsMemorySize
+    {
+      get
+      {
+        string[] cards = Directory.Exists("/sys/class/drm") ? Directory.GetDirectories("/sys/class/drm", "card*") : new string[0];
+        return cards.Select(card => Path.Combine(card, "device", "mem_info_vram_total")).Where(File.Exists)
+          .Select(file => (int) (long.Parse(File.ReadAllText(file).Trim()) >> 20)).FirstOrDefault();
+      }
+    }
   }
 
   /// <summary>
