@@ -90,6 +90,7 @@ namespace UnityEngine
   public enum TouchPhase
   {
     Began,
+    Moved,
     Ended
   }
 

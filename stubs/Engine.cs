@@ -75,6 +75,7 @@ namespace UnityEngine
       QuitRequested = false;
       Application.loadedLevel = 0;
       Application.platform = RuntimePlatform.LinuxPlayer;
+      LightmapSettings.lightmaps = new LightmapData[0];
       Advertisement.isSupported = false;
       Time.Reset();
       Input.Reset();

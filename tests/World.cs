@@ -20,6 +20,7 @@ public abstract class World
     Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory().FullName);
     typeof(UnityAdsInit).GetProperty("ShowUnityAds").SetValue(null, false);
     UnityEngine.Random.InitState(7);
+    System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
     Console.SetOut(Log);
   }
 
