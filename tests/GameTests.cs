@@ -71,6 +71,8 @@ public class GameTests : World
     Assert.True(Math.Abs(Player.position.x) < 6);
     Assert.Equal(Dependencies.Get<WallManager>().DistanceTraveled.ToString("N1"), TextOf("Distance"));
     Assert.Equal("(" + record.ToString("N1") + ")", TextOf("Record"));
+    Assert.Equal(50, Player.GetComponent<Player>().TailParticles.emissionRate);
+    Assert.Contains(Find("FxManager").GetComponentsInChildren<Scaler>(), s => Math.Abs(s.transform.position.x) > 3);
   }
 
   [Fact]
@@ -85,6 +87,7 @@ public class GameTests : World
     Assert.True(Achievement(AchievementData.ID.First100Steps).ProgressPercent > 0);
     Assert.Equal(1, Count("Leaderboard, logged to social, success: True"));
     Assert.Contains("best_distance", File.ReadAllText(Path.Combine(Application.persistentDataPath, "PlayerPrefs.json")));
+    Assert.Contains("You reached: " + Dependencies.Get<Persistent>().GetFloat("best_distance"), Log.ToString());
     Assert.NotNull(Find("Restart"));
     Assert.NotEqual(dist.ToString("N1"), TextOf("Distance"));
   }
@@ -128,6 +131,10 @@ public class GameTests : World
     Assert.Equal(10 - 1.8f, walls.Speed, 1);
     Assert.Equal(0.2f, Achievement(AchievementData.ID.PowerupStreak).ProgressPercent);
     Assert.Equal(2, Achievement(AchievementData.ID.PowerupKing).PersistentCount);
+    walls.Speed = 5.5f;
+    powerUps()[0].Collect();
+    Frames(1);
+    Assert.True(walls.Speed >= 5);
   }
 
   [Fact]
@@ -177,7 +184,9 @@ public class GameTests : World
     Assert.NotNull(Find("AboutPanel (Clone)"));
     Assert.Equal(-500, X("Play"));
     Program.Click("Back");
-    Frames(45);
+    Frames(1);
+    Assert.NotNull(Find("AboutPanel (Clone)"));
+    Frames(44);
     Assert.Null(Find("AboutPanel (Clone)"));
     Assert.Equal(0, X("Play"));
     Program.Click("MoreGames");
@@ -196,12 +205,14 @@ public class GameTests : World
   public void G8_SoundButtonsToggleSaveAndMute()
   {
     Start("Menu");
-    Frames(40);
     AudioSource music = Find("MusicPlayer").GetComponent<AudioSource>();
+    Assert.True(music.volume < 0.1f);
+    Frames(40);
     Assert.Equal(0.6f, music.volume, 3);
     Assert.True(music.isPlaying);
     Program.Click("Music");
     Program.Click("Sfx");
+    Assert.Equal("MusicOff", Find("Music").transform.FindChild("Icon").GetComponent<Image>().sprite.name);
     Frames(1);
     Assert.False(music.isPlaying);
     Program.Click("Play");
@@ -310,6 +321,7 @@ public class GameTests : World
     float d = walls.DistanceTraveled;
     Assert.True(d > 320);
     Assert.Equal(((int) (d * 2) % 256) / 255f, colors.BackgroundMaterial.color.r, 4);
+    Assert.Equal((((int) (d * 3) + 192) % 256) / 255f, colors.WallMaterial.GetColor("_Color").r, 4);
     Assert.Equal(Color.white.r, colors.WallMaterial.GetColor("_GlowMul").r);
     Assert.Equal(1, Find("Border").GetComponent<Image>().color.a);
     Assert.NotEqual(camera, Camera.main.transform.position);
