@@ -34,12 +34,8 @@ namespace Promises
 
     private void Run(Callback cb)
     {
-      if (cb.Cond == Callback.Condition.Fail)
-        return;
-      if (cb.IsReturnValue)
+      if (cb.Cond != Callback.Condition.Fail)
         cb.Del.DynamicInvoke(value);
-      else
-        cb.Del.DynamicInvoke();
     }
   }
 }
