@@ -264,26 +264,12 @@ namespace UnityEngine
   {
     private static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
-    public readonly string url;
     public readonly byte[] postData;
-    public bool isDone { get; private set; }
-    public string error { get; private set; }
-    public string text { get; private set; }
 
     public WWW(string url, byte[] postData)
     {
-      this.url = url;
       this.postData = postData;
-      client.PostAsync(url, new ByteArrayContent(postData)).ContinueWith(async t =>
-      {
-        if (t.IsFaulted)
-          error = t.Exception.GetBaseException().Message;
-        else if (!t.Result.IsSuccessStatusCode)
-          error = (int) t.Result.StatusCode + " " + t.Result.ReasonPhrase;
-        else
-          text = await t.Result.Content.ReadAsStringAsync();
-        isDone = true;
-      });
+      client.PostAsync(url, new ByteArrayContent(postData));
     }
   }
 }

@@ -286,7 +286,7 @@ namespace UnityEngine
       foreach (Collider a in colliders)
         if (a.isTrigger)
           foreach (Collider b in colliders)
-            if (b.go != a.go && a.bounds.Intersects(b.bounds) && now.Add(Tuple.Create(a, b)) && !touching.Contains(Tuple.Create(a, b)))
+            if (b.go != a.go && a.bounds.Intersects(b.bounds) && now.Add(Tuple.Create(a, b)) && !touching.Contains(Tuple.Create(a, b)) && !now.Contains(Tuple.Create(b, a)))
             {
               foreach (MonoBehaviour m in a.go.components.OfType<MonoBehaviour>().ToList())
                 Send(m, "OnTriggerEnter", b);
@@ -330,14 +330,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Copies public and [SerializeField] fields (all fields of the stand-in's own types), but no
-    /// [NonSerialized] one.
+    /// Copies public fields (all fields of the stand-in's own types), but no [NonSerialized] one.
     /// </summary>
     private static void CopyFields(object source, object target, Dictionary<object, object> map)
     {
       for (Type t = source.GetType(); t != typeof(Component) && t != typeof(object); t = t.BaseType)
         foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-          if (!f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || t.Assembly == typeof(Engine).Assembly || f.IsDefined(typeof(SerializeField))))
+          if (!f.IsDefined(typeof(NonSerializedAttribute)) && (f.IsPublic || t.Assembly == typeof(Engine).Assembly))
             f.SetValue(target, CopyValue(f.GetValue(source), map));
     }
 

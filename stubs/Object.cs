@@ -34,7 +34,6 @@ namespace UnityEngine
     public override bool Equals(object o) { return ReferenceEquals(this, o); }
     public override int GetHashCode() { return base.GetHashCode(); }
 
-    public static Object Instantiate(Object original) { return Engine.Clone(original); }
     public static T Instantiate<T>(T original) where T : Object { return (T) Engine.Clone(original); }
     public static void Destroy(Object obj) { Engine.Destroy(obj); }
 
@@ -159,8 +158,6 @@ namespace UnityEngine
     }
 
     public T GetComponent<T>() { return go.GetComponent<T>(); }
-    public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-    public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
   }
 
   public class Behaviour : Component
@@ -236,7 +233,6 @@ namespace UnityEngine
   }
 
   public sealed class ExecuteInEditMode : Attribute { }
-  public sealed class SerializeField : Attribute { }
 
   public sealed class HeaderAttribute : Attribute
   {

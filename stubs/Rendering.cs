@@ -44,12 +44,6 @@ namespace UnityEngine
       return colors.TryGetValue(property, out value) ? value : Color.white;
     }
 
-    public Vector4 GetVector(string property)
-    {
-      Vector4 value;
-      return vectors.TryGetValue(property, out value) ? value : new Vector4(0, 0);
-    }
-
     public Vector2 GetTextureOffset(string property)
     {
       Vector2 value;

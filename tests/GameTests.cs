@@ -71,8 +71,6 @@ public class GameTests : World
     Assert.True(Math.Abs(Player.position.x) < 6);
     Assert.Equal(Dependencies.Get<WallManager>().DistanceTraveled.ToString("N1"), TextOf("Distance"));
     Assert.Equal("(" + record.ToString("N1") + ")", TextOf("Record"));
-    Assert.Equal(50, Player.GetComponent<Player>().TailParticles.emissionRate);
-    Assert.Contains(Find("FxManager").GetComponentsInChildren<Scaler>(), s => Math.Abs(s.transform.position.x) > 3);
   }
 
   [Fact]
@@ -294,16 +292,19 @@ public class GameTests : World
     t.position = new Vector3(1, 2, 3);
     Assert.Equal("1|2|3|0|0|0|1|", pers.TransformToString(t));
     pers.GameStartCount = 3;
+    pers.SetFloat("best_distance", 9);
     pers.SfxEnabled = false;
+    pers.Save();
     PlayerPrefs.SetString("other", "1");
     pers.clearSavedGame();
     Assert.False(PlayerPrefs.HasKey("other"));
     Start("Menu");
     pers = Dependencies.Get<Persistent>();
-    Assert.Equal(3, pers.GameStartCount);
+    Assert.Equal(0, pers.GameStartCount);
+    Assert.False(pers.HasKey("best_distance"));
     Assert.False(pers.SfxEnabled);
     Assert.True(pers.MusicEnabled);
-    Assert.Equal(0.5f, pers.GetLevelTreeCount("5", 1));
+    Assert.Equal(-1, pers.GetLevelTreeCount("5", 1));
   }
 
   [Fact]

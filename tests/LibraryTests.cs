@@ -201,7 +201,7 @@ public class LibraryTests : World
   public void L9_RemoteLogPostsDeviceAndMessage()
   {
     var www = Add<RemoteLogging>().LogRemotely("boom");
-    string sent = "deviceModel=" + SystemInfo.deviceModel + "\ngraphicsMemorySize=0\nmessage=boom\n";
+    string sent = "deviceModel=" + SystemInfo.deviceModel + "\ngraphicsMemorySize=" + SystemInfo.graphicsMemorySize + "\nmessage=boom\n";
     Assert.Equal(sent, System.Text.Encoding.Unicode.GetString(www.postData));
   }
 
@@ -292,6 +292,18 @@ public class LibraryTests : World
     Assert.Equal("60.0", mesh.FPSTextMesh.text);
     Assert.Equal("60.0", gui.GuiTextfield.text);
     Assert.Equal(Color.green, gui.GuiTextfield.material.color);
+
+    var paused = Add<HUDFPS>(typeof(TextMesh));
+    paused.FPSTextMesh = paused.GetComponent<TextMesh>();
+    paused.UpdateInterval = 0.25f;
+    Time.timeScale = 0;
+    for (int i = 0; i < 8; i++)
+      Engine.Frame(1 / 32f);
+    Assert.Equal("0.0", paused.FPSTextMesh.text);
+    Time.timeScale = 1;
+    for (int i = 0; i < 8; i++)
+      Engine.Frame(1 / 32f);
+    Assert.Equal("32.0", paused.FPSTextMesh.text);
   }
 
   private static void Mouse(float x, float y, bool held)

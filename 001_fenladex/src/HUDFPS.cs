@@ -25,10 +25,10 @@ public class HUDFPS : MonoBehaviour
 
   void Update()
   {
-    timeleft -= Time.deltaTime;
+    timeleft -= Time.unscaledDeltaTime;
     // Averages per-frame rates scaled by timeScale, not frames divided by elapsed time. With
     // timeScale 0 the display reads 0.
-    accum += Time.timeScale / Time.deltaTime;
+    accum += Time.timeScale / Time.unscaledDeltaTime;
     ++frames;
 
     if (timeleft <= 0.0)

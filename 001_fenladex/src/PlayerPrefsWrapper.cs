@@ -32,6 +32,11 @@ public class PlayerPrefsWrapper : MonoBehaviour {
     PlayerPrefs.Save();
   }
 
+  protected void Clear()
+  {
+    data.Clear();
+  }
+
   public string List() 
   {
     string listStr = "\n";

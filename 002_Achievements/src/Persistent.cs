@@ -112,6 +112,7 @@ public class Persistent : PlayerPrefsWrapper
     {
         // Save runs afterwards so the current sound settings are written back after the wipe.
         PlayerPrefs.DeleteAll();
+        Clear();
         Save();
     }
 
