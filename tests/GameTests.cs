@@ -282,12 +282,14 @@ public class GameTests : World
     pers.SetLevelTreeCount("5", 1, 0.5f);
     Assert.False(pers.IsRecord("5", 1, 0.4f));
     Assert.True(pers.IsRecord("5", 1, 0.6f));
+    pers.SetLevelTreeCount("51", 2, 0.9f);
+    Assert.Equal(-1, pers.GetLevelTreeCount("5", 12));
     Assert.True(pers.ShowAds());
     pers.SetInt("no_ads", 1);
     Assert.False(pers.ShowAds());
     pers.SetAchievements(new List<string> { "a", "b" });
     Assert.Equal("a&b&", pers.GetString("achi"));
-    Assert.Equal(new[] { "a", "b", "" }, pers.GetAchievements());
+    Assert.Equal(new[] { "a", "b" }, pers.GetAchievements());
     var t = new GameObject("T").transform;
     t.position = new Vector3(1, 2, 3);
     Assert.Equal("1|2|3|0|0|0|1|", pers.TransformToString(t));

@@ -200,9 +200,13 @@ public class LibraryTests : World
   [Fact]
   public void L9_RemoteLogPostsDeviceAndMessage()
   {
-    var www = Add<RemoteLogging>().LogRemotely("boom");
+    var log = Add<RemoteLogging>();
+    var www = log.LogRemotely("boom");
     string sent = "deviceModel=" + SystemInfo.deviceModel + "\ngraphicsMemorySize=" + SystemInfo.graphicsMemorySize + "\nmessage=boom\n";
     Assert.Equal(sent, System.Text.Encoding.Unicode.GetString(www.postData));
+    log.maxNumOfLogs = 2;
+    Assert.NotNull(log.LogRemotely("again"));
+    Assert.Null(log.LogRemotely("too many"));
   }
 
   [Fact]

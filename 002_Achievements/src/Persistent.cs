@@ -70,8 +70,8 @@ public class Persistent : PlayerPrefsWrapper
     {
         if(!HasKey("achi"))
             return new List<string>();
-        // Entries are '&'-separated; the trailing separator produces a final empty entry.
-        var array = GetString("achi").Split('&');
+        // Entries are '&'-separated; the empty entry after the trailing separator is dropped.
+        var array = GetString("achi").Split(new[] { '&' }, System.StringSplitOptions.RemoveEmptyEntries);
         var list = new List<string>();
         list.AddRange(array);
         return list;
@@ -97,15 +97,15 @@ public class Persistent : PlayerPrefsWrapper
 
     public float GetLevelTreeCount(string levelId, int fireArea)
     {
-        // The key joins id and area directly, e.g. "l_" + "5" + 12 gives "l_512".
-        if (HasKey("l_" + levelId + fireArea))
-            return GetFloat("l_" + levelId + fireArea);
+        // The key joins id and area with '_', e.g. "l_" + "5" + "_" + 12 gives "l_5_12".
+        if (HasKey("l_" + levelId + "_" + fireArea))
+            return GetFloat("l_" + levelId + "_" + fireArea);
         return -1;
     }
 
     public void SetLevelTreeCount(string levelId, int fireArea, float treePercentage)
     {
-        SetFloat("l_" + levelId + fireArea, treePercentage);
+        SetFloat("l_" + levelId + "_" + fireArea, treePercentage);
     }
 
     public void clearSavedGame()

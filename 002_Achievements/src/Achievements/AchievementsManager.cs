@@ -45,8 +45,7 @@ namespace Achievements
             {
                 foreach (var array in persAchi) // for all achievements, that are saved in database
                 {
-                    // SetAchievements ends every entry with '&', so the last split element is
-                    // always empty and has to be skipped.
+                    // Empty entries are skipped.
                     if (array.Length == 0)
                         continue;
                     var id = (AchievementData.ID)Convert.ToInt32(array.Split(',')[0]); // get id

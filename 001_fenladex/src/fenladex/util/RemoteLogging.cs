@@ -16,6 +16,8 @@ namespace fenladex.util
 
     public WWW LogRemotely(string message)
     {
+      if (numLogsSent >= maxNumOfLogs)
+        return null;
       string URL = "http://logs.example/http/log.php?type=error&productID=extreme_wheelchairing";
       Dictionary<string, string> dict = new Dictionary<string, string>();
 
