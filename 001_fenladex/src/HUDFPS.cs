@@ -34,12 +34,12 @@ public class HUDFPS : MonoBehaviour
     if (timeleft <= 0.0)
     {
       float fps = accum / frames;
-      string format = System.String.Format("{0:F1}", fps);
+      string fpsText = System.String.Format("{0:F1}", fps);
 
       if (GuiTextfield != null)
-        GuiTextfield.text = format;
+        GuiTextfield.text = fpsText;
       else
-        FPSTextMesh.text = format;
+        FPSTextMesh.text = fpsText;
 
       if (GuiTextfield != null)
       {

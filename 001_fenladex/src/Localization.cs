@@ -27,7 +27,7 @@ public class Localization : MonoBehaviour {
 
   void Awake()
   {
-    TextAsset text = (TextAsset) Resources.Load<TextAsset>("text_en");
+    TextAsset text = Resources.Load<TextAsset>("text_en");
     Dictionary<string, object> dict_en = (Dictionary<string, object>) Json.Deserialize(text.text);
     foreach (var key in dict_en.Keys)
       dict[key] = dict_en[key].ToString();

@@ -68,7 +68,7 @@ public class PlayerPrefsWrapper : MonoBehaviour {
 
   public int GetInt(string id) 
   {
-    return data.ContainsKey(id) ? (int) Convert.ToInt32(data[id]) : 0;
+    return data.ContainsKey(id) ? Convert.ToInt32(data[id]) : 0;
   }
 
   public string GetString(string id) 

@@ -19,7 +19,7 @@ public class Scaler : MonoBehaviour {
   {        
     // Runs until Duration is reached, applies the final curve values and then disables itself.
     // Duration 0 jumps to the end in one frame.
-    time += +Time.deltaTime;
+    time += Time.deltaTime;
     float timeNormalized = Mathf.Clamp01(time / Duration);
     if (timeNormalized >= 1.0f)
     {

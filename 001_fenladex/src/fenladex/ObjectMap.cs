@@ -30,10 +30,10 @@ namespace fenladex
 
       foreach (var item in Items)
       {
-        UnityEngine.Object obj = item.Object as UnityEngine.Object;
+        UnityEngine.Object obj = item.Object;
         // Items without an object fall back to Default. If both are null the entry is skipped.
         if (obj == null)
-          obj = Default as UnityEngine.Object; // set Default-Object
+          obj = Default; // set Default-Object
 
         System.Enum itemKey = (System.Enum)System.Enum.ToObject(EnumType, item.EnumValue);
         // Add throws when two items share an EnumValue, and the cast throws if the asset isn't a

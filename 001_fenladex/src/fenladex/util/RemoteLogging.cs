@@ -26,11 +26,9 @@ namespace fenladex.util
       dict["message"]           = message;
 
       string value = "";
-      int i = 0;
       foreach (var key in dict.Keys)
       {
         value += key + "=" + dict[key] + "\n";
-        i++;
       }
 
       WWW www = new WWW(URL,GetBytes(value));
