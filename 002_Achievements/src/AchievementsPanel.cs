@@ -28,9 +28,7 @@ public class AchievementsPanel : MonoBehaviour {
 		// down.
 		float w = 85;
 		float dY = w * 2.5f;
-		float nextX, nextY = dY;
-		nextX = 0;
-		nextY = dY;
+		float nextX = 0, nextY = dY;
 
 		int numShown = 0;
 		for (int i = 0; i < AchievementsToShow.Length; i++) {
@@ -80,8 +78,8 @@ public class AchievementsPanel : MonoBehaviour {
 			}
 			
 			SlideInOut anim = go.GetComponent<SlideInOut>();
-			anim.Delay = 0.7f + ((float)i * 0.1f);
-			anim.DelayOut =  0f + ((float)i * 0.05f);
+			anim.Delay = 0.7f + (i * 0.1f);
+			anim.DelayOut =  0f + (i * 0.05f);
 			anim.From = 500;
 			anim.StartAnim(Anim.InOut.In);
 			

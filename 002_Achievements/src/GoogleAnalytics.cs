@@ -36,14 +36,13 @@ public class GoogleAnalytics : MonoBehaviour
 
 	public void LogScreenOnce (string title)
 	{
-		string screenName = title;
 		// The screen name doubles as a PlayerPrefs key, so it shares one key space with all other
 		// saved settings.
-		if (Dependencies.Get<Persistent> ().HasKey (screenName))
+		if (Dependencies.Get<Persistent> ().HasKey (title))
 			return; // already logged
 
 		LogScreen (title);
-		Dependencies.Get<Persistent> ().SetInt (screenName, 1);
+		Dependencies.Get<Persistent> ().SetInt (title, 1);
 	}
 
 	#endregion

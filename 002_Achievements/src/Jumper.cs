@@ -73,14 +73,14 @@ public class Jumper : MonoBehaviour
         transform.localScale = scale;
 
         // Half-extent along x follows the stretch, so collision distance matches the visual size.
-        var localScale = Size * scale.x;
+        var halfExtent = Size * scale.x;
         var pos = transform.position;
         var movement = JumpSpeed * jumpSpeedMul * Time.deltaTime;
 
         // powerup raycast
         var ray1 = new Ray(pos - Vector3.right * dir, Vector3.right * dir);
         RaycastHit puHit;
-        if (Physics.Raycast(ray1, out puHit, (movement + localScale) * 2, HitMaskPowerup))
+        if (Physics.Raycast(ray1, out puHit, (movement + halfExtent) * 2, HitMaskPowerup))
         {
             var go = puHit.collider.gameObject;
             var powerup = go.GetComponent<PowerUp>();
@@ -98,12 +98,12 @@ public class Jumper : MonoBehaviour
         Debug.DrawRay(ray2.origin, ray2.direction);
 
         RaycastHit finalHit = new RaycastHit();
-        bool r1 = Physics.Raycast(ray2, out hit1, movement + localScale, HitMask);
+        bool r1 = Physics.Raycast(ray2, out hit1, movement + halfExtent, HitMask);
         if (r1)
         {
             finalHit = hit1;
         }
-        bool r2 = Physics.Raycast(ray3, out hit2, movement + localScale, HitMask);
+        bool r2 = Physics.Raycast(ray3, out hit2, movement + halfExtent, HitMask);
         // When both rays hit, ray3's point wins.
         if (r2)
         {
@@ -114,7 +114,7 @@ public class Jumper : MonoBehaviour
         {
             var p = transform.position;
             // Snaps flush against the wall so the next frame stays in contact.
-            p.x = finalHit.point.x - localScale*dir;
+            p.x = finalHit.point.x - halfExtent*dir;
             transform.position = p;
             // Landing effects fire only on the transition into Standing, not every frame.
             if (State != JumpState.Standing)
@@ -133,9 +133,9 @@ public class Jumper : MonoBehaviour
                 sparksLocal.x = Size*dir;
                 Sparks.transform.localPosition = sparksLocal;
 
-				var globalPos = FrictionGlow.localPosition;
-				globalPos.x = Size * dir * 0.95f;
-				FrictionGlow.localPosition = globalPos;
+				var glowLocal = FrictionGlow.localPosition;
+				glowLocal.x = Size * dir * 0.95f;
+				FrictionGlow.localPosition = glowLocal;
 
                 FrictionGlow.gameObject.SetActive(true);
             }

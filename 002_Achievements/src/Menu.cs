@@ -43,9 +43,7 @@ public class Menu : MonoBehaviour {
 				continue;
 			}
 			
-			// Copied into a local so each listener captures its own button.
-			Button btnRef = btn;
-			btn.onClick.AddListener(() => {OnButton(btnRef);});
+			btn.onClick.AddListener(() => {OnButton(btn);});
 		}
 		
 		BackBtn.onClick.AddListener(OnBackButton);

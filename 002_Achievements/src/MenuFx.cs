@@ -21,9 +21,7 @@ public class MenuFx : MonoBehaviour
 	void Update ()
 	{
 		dist += Time.deltaTime * 4.0f;
-		int dx = 0;
-		
-		dx = (int)(dist * BackgroundSpeed);
+		int dx = (int)(dist * BackgroundSpeed);
 		// The index wraps around the colour-map width so the colour cycles; dist grows by 4 per
 		// second.
 		dx = dx % ColorMap.width;

@@ -61,9 +61,8 @@ public class Persistent : PlayerPrefsWrapper
 
     public string TransformToString(Transform t)
     {
-        var s = t.position.x + "|" + t.position.y + "|" + t.position.z + "|"+
+        return t.position.x + "|" + t.position.y + "|" + t.position.z + "|"+
                 t.rotation.x + "|" + t.rotation.y + "|" + t.rotation.z + "|" + t.rotation.w + "|";
-        return s;
     }
 
     public List<string> GetAchievements()

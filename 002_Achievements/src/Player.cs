@@ -26,7 +26,7 @@ public class Player : MonoBehaviour
 	void Update ()
 	{
 		//Input
-		if (Input.anyKeyDown || (Input.touchCount == 1 && (Input.touches) [0].phase == TouchPhase.Began)) {
+		if (Input.anyKeyDown || (Input.touchCount == 1 && Input.touches [0].phase == TouchPhase.Began)) {
 			jumper.ChangeDirection ();
 		}
 		

@@ -81,14 +81,14 @@ public class WallManager : MonoBehaviour {
 
 		// Walls and pickups are recycled or removed only after passing z -15, behind the -10 used
 		// elsewhere.
-		float wallR = -15;
+		float recycleZ = -15;
 		TravelSpeed = Speed * Time.deltaTime;
 		DistanceTraveled += TravelSpeed;
 		
 		//Move power ups and remove
 		for (int i = powerUps.Count-1; i >=0 ; i--) {
 			PowerUp p = powerUps[i];
-			if (p.transform.position.z < wallR || p.Collected){
+			if (p.transform.position.z < recycleZ || p.Collected){
 				if (p.Collected){
 					// Each pickup slows less than the one before: 2, 1.8, 1.6 ... down to
 					// MinEffect 0.5. Speed never falls below its starting value.
@@ -112,7 +112,7 @@ public class WallManager : MonoBehaviour {
 		//Move walls
 		for (int i = 0; i < walls.Count; i++) {
 			Wall wall = walls[i];
-			if (wall.transform.position.z < wallR){
+			if (wall.transform.position.z < recycleZ){
 				
 				Wall lastWall = walls[walls.Count-1];
 				Vector3 position = wall.transform.position;

@@ -43,15 +43,15 @@ namespace Achievements
             // create detectors
             foreach (var achievementData in AchievementConf) // for all possible achievements
             {
-                foreach (var array in persAchi) // for all achievements, that are saved in database
+                foreach (var entry in persAchi) // for all achievements, that are saved in database
                 {
                     // Empty entries are skipped.
-                    if (array.Length == 0)
+                    if (entry.Length == 0)
                         continue;
-                    var id = (AchievementData.ID)Convert.ToInt32(array.Split(',')[0]); // get id
+                    var id = (AchievementData.ID)Convert.ToInt32(entry.Split(',')[0]); // get id
                     if (id == achievementData.Id) // if id match
                     {
-                        achievementData.SetFromString(array); // set data from db
+                        achievementData.SetFromString(entry); // set data from db
                         break;
                     }
                 }
