@@ -56,7 +56,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G1_WallsStreamAndKeysKeepThePlayerBetweenThem()
+  public void WallsStreamAndKeysKeepThePlayerBetweenThem()
   {
     Start("Game");
     Program.Wait(3);
@@ -74,7 +74,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G2_LeavingTheCorridorEndsTheRun()
+  public void LeavingTheCorridorEndsTheRun()
   {
     Start("Game");
     Program.Wait(3);
@@ -91,7 +91,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G3_RestartPanelReloadsTheGameOrTheMenu()
+  public void RestartPanelReloadsTheGameOrTheMenu()
   {
     Start("Game");
     Program.Wait(3);
@@ -109,7 +109,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G4_PowerUpsSlowTheRunAndCount()
+  public void PowerUpsSlowTheRunAndCount()
   {
     Start("Game");
     var walls = Dependencies.Get<WallManager>();
@@ -136,7 +136,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G5_UnlocksPopUpOneAtATimeAndAreSaved()
+  public void UnlocksPopUpOneAtATimeAndAreSaved()
   {
     Start("Game");
     Input.PressKey(KeyCode.B);
@@ -156,7 +156,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G6_PanelShowsEachAchievementsState()
+  public void PanelShowsEachAchievementsState()
   {
     Start("Menu");
     var pers = Dependencies.Get<Persistent>();
@@ -174,7 +174,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G7_MenuOpensAndClosesPanelsAndRunsItsButtons()
+  public void MenuOpensAndClosesPanelsAndRunsItsButtons()
   {
     Start("Menu");
     Program.Click("About");
@@ -200,7 +200,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G8_SoundButtonsToggleSaveAndMute()
+  public void SoundButtonsToggleSaveAndMute()
   {
     Start("Menu");
     AudioSource music = Find("MusicPlayer").GetComponent<AudioSource>();
@@ -223,7 +223,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G9_EffectsPlayByIdAfterTheirDelay()
+  public void EffectsPlayByIdAfterTheirDelay()
   {
     Start("Menu");
     Program.Click("About");
@@ -240,7 +240,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G10_SignInOnStartAndOnTheFirstLeaderboardPress()
+  public void SignInOnStartAndOnTheFirstLeaderboardPress()
   {
     new GameObject("Leaderboard", typeof(Button), typeof(GameCenterBtn));
     Frames(1);
@@ -255,7 +255,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G11_AnalyticsLogsScreensEventsAndExceptions()
+  public void AnalyticsLogsScreensEventsAndExceptions()
   {
     Start("Menu");
     GoogleAnalytics ga = GoogleAnalytics.Instance;
@@ -274,7 +274,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G12_PersistentKeepsSettingsRecordsAndFlags()
+  public void PersistentKeepsSettingsRecordsAndFlags()
   {
     Start("Menu");
     var pers = Dependencies.Get<Persistent>();
@@ -310,7 +310,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G13_EffectsFollowTheDistance()
+  public void EffectsFollowTheDistance()
   {
     Start("Game");
     Dependencies.Get<Game>().enabled = false;
@@ -350,7 +350,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G14_VersionLabelShowsTheBuildNumber()
+  public void VersionLabelShowsTheBuildNumber()
   {
     Start("Menu");
     string build = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "buildVersion.txt")).Trim();
@@ -358,7 +358,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G15_AdsStayOffOnThisPlatform()
+  public void AdsStayOffOnThisPlatform()
   {
     Start("Game");
     Assert.False(UnityAdsInit.ShowUnityAds);
@@ -367,7 +367,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G16_UnsupportedAppStateClientRefusesBothCalls()
+  public void UnsupportedAppStateClientRefusesBothCalls()
   {
     var client = new UnsupportedAppStateClient("no app state");
     Assert.Equal("no app state", Assert.Throws<NotImplementedException>(() => client.LoadState(0, null)).Message);
@@ -376,7 +376,7 @@ public class GameTests : World
   }
 
   [Fact]
-  public void G17_ButtonPromiseResolvesOnTheFirstClick()
+  public void ButtonPromiseResolvesOnTheFirstClick()
   {
     var button = new GameObject("Button", typeof(Button)).GetComponent<Button>();
     var clicked = new List<Button>();

@@ -100,7 +100,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L1_LocalizeTextShowsText()
+  public void LocalizeTextShowsText()
   {
     Add<Localization>();
     var text = Add<LocalizeText>();
@@ -111,7 +111,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L2_PrefsSavedAsJsonAndLoaded()
+  public void PrefsSavedAsJsonAndLoaded()
   {
     var prefs = Add<Prefs>();
     prefs.SetInt("n", 3);
@@ -128,7 +128,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L3_StopWatchCountsWhileNotPaused()
+  public void StopWatchCountsWhileNotPaused()
   {
     var watch = new GameObject("Watch", typeof(StopWatch)).GetComponent<StopWatch>();
     Frames(150);
@@ -139,7 +139,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L4_ObjectMapMapsEnumToObject()
+  public void ObjectMapMapsEnumToObject()
   {
     var b = new Material();
     var map = MakeMap(null, new ObjectMapItem { EnumValue = 1, Object = b });
@@ -148,7 +148,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L5_PoolHoldsPrefabCopies()
+  public void PoolHoldsPrefabCopies()
   {
     var parent = new GameObject("Pool").transform;
     var pool = new ObjectPool<GameObject>(2);
@@ -160,7 +160,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L6_AreaOutlineFromChildren()
+  public void AreaOutlineFromChildren()
   {
     var area = Notched();
     Assert.Equal(Corners, area.Verts);
@@ -169,7 +169,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L7_VolumeBoxFromScale()
+  public void VolumeBoxFromScale()
   {
     var v = Add<Volume>();
     v.transform.position = new Vector3(10, 0, 0);
@@ -182,7 +182,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L8_AnchorPinsToViewEdge()
+  public void AnchorPinsToViewEdge()
   {
     var cam = Add<Camera>();
     cam.tag = "MainCamera";
@@ -198,7 +198,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L9_RemoteLogPostsDeviceAndMessage()
+  public void RemoteLogPostsDeviceAndMessage()
   {
     var log = Add<RemoteLogging>();
     var www = log.LogRemotely("boom");
@@ -210,7 +210,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L10_FollowersTrackTarget()
+  public void FollowersTrackTarget()
   {
     var target = new GameObject("Target").transform;
     target.position = new Vector3(3, 0, 4);
@@ -236,7 +236,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L11_ScalerScalesFadesAndRestarts()
+  public void ScalerScalesFadesAndRestarts()
   {
     var scaler = Add<Scaler>(typeof(MeshRenderer));
     scaler.GetComponent<Renderer>().sharedMaterial = new Material();
@@ -255,7 +255,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L12_SheetUVAndMaterialChanges()
+  public void SheetUVAndMaterialChanges()
   {
     var sheet = Add<SpriteSheetAnimation>();
     var uv = Add<UVModifier>();
@@ -286,7 +286,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L13_HUDShowsFrameRate()
+  public void HUDShowsFrameRate()
   {
     var mesh = Add<HUDFPS>(typeof(TextMesh));
     mesh.FPSTextMesh = mesh.GetComponent<TextMesh>();
@@ -317,7 +317,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L14_JoystickFollowsTouchWithinRadius()
+  public void JoystickFollowsTouchWithinRadius()
   {
     var cam = Add<Camera>();
     cam.orthographic = true;
@@ -347,7 +347,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L15_TriggerLatchesOnEnter()
+  public void TriggerLatchesOnEnter()
   {
     var trigger = Add<Trigger>(typeof(BoxCollider));
     trigger.GetComponent<BoxCollider>().isTrigger = true;
@@ -361,7 +361,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L16_ClickOpensURL()
+  public void ClickOpensURL()
   {
     var link = Add<URLOnClick>();
     link.URL = "a";
@@ -372,7 +372,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L17_DelayedRemovalAndPlatformSwitch()
+  public void DelayedRemovalAndPlatformSwitch()
   {
     var lamp = Add<Light>();
     Add<DisableComponent>().ComponentToBeDisabled = lamp;
@@ -391,7 +391,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L18_OneRootAndMainSystemsAcrossLevels()
+  public void OneRootAndMainSystemsAcrossLevels()
   {
     Start("Menu");
     var root = GameObject.FindWithTag("GlobalGameObject");
@@ -402,7 +402,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L19_LightsFollowLightmapBelow()
+  public void LightsFollowLightmapBelow()
   {
     var map = new Texture2D(2, 2);
     map.SetPixel(1, 0, new Color(0.5f, 0.5f, 0.5f));
@@ -424,7 +424,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L20_SlideAndScaleInAfterDelay()
+  public void SlideAndScaleInAfterDelay()
   {
     StartIn();
     Frames(6);
@@ -438,7 +438,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L1_MissingKeysShownAsKeyAndListed()
+  public void MissingKeysShownAsKeyAndListed()
   {
     Add<Localization>();
     var text = Add<LocalizeText>();
@@ -454,7 +454,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L6_AreaBorderBoundsCrossingAndInside()
+  public void AreaBorderBoundsCrossingAndInside()
   {
     var area = Notched();
     Assert.Equal(12 + 2 * Math.Sqrt(13), area.GetBorderLength3D(), 4);
@@ -471,7 +471,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L3_L4_L5_NegativeTimeMapDefaultAndPoolWrap()
+  public void NegativeTimeMapDefaultAndPoolWrap()
   {
     Assert.Equal("-", StopWatch.FormatTime(-0.5f));
     Material a = new Material(), fallback = new Material();
@@ -488,7 +488,7 @@ public class LibraryTests : World
   }
 
   [Fact]
-  public void L20_OutAfterInReturnsToStartWithDone()
+  public void OutAfterInReturnsToStartWithDone()
   {
     StartIn();
     Frames(30);
